@@ -259,12 +259,12 @@ public class GameManager : MonoBehaviour
                 if (nextLevelNum > PlayerPrefs.GetInt("MaxLevel", 1))
                     PlayerPrefs.SetInt("MaxLevel", nextLevelNum);
                 // Passing level 10 for the first time, which raises MaxLevel to 11, flags the
-                // challenge unlock notice; level 16 with MaxLevel 15 flags survival.
+                // challenge unlock notice; passing level 15 (MaxLevel 16) flags survival.
                 if (PlayerPrefs.GetInt("MaxLevel", 1) == 11 && curLevel + 1 == 10)
                 {
                     Global.ChallengeUnlocking = true;
                 }
-                if (curLevel + 1 == 16 && PlayerPrefs.GetInt("MaxLevel", 1) == 15)
+                if (curLevel + 1 == 15 && PlayerPrefs.GetInt("MaxLevel", 1) == 16)
                 {
                     Global.SurvivalUnlocking = true;
                 }

@@ -1,0 +1,11 @@
+namespace Assets.SWAT.GamePlay.CharacterRobot
+{
+    /// <summary>
+    /// The state of the gun in hand.
+    /// </summary>
+    [System.Serializable]
+    public class Gun
+    {
+        public bool Zooming;
+    }
+}

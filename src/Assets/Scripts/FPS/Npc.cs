@@ -1,0 +1,1 @@
+namespace Assets.SWAT.Scripts.FPS.Npc { }
