@@ -181,6 +181,8 @@ public class GameManager : MonoBehaviour
         EasyTouchControlsCanvas.enabled = true;
         MiniMap.SetActive(true);
         ShowFreeRivive.SetActive(false);
+        // ShowFree froze time; the revived game runs again.
+        Time.timeScale = 1;
         HeroHP = 100;
         GamePlane.transform.Find("Life/LifeBar_Top").GetComponent<UISprite>().fillAmount = 1;
         // A revive guarantees at least 30 seconds left in timed modes.

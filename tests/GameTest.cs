@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -9,10 +11,15 @@ using Xunit;
 /// </summary>
 public abstract class GameTest
 {
+    static readonly Dictionary<FieldInfo, object> launch = typeof(Global).GetFields().ToDictionary(f => f, f => f.GetValue(null));
+
     protected GameTest()
     {
         EngineHost.Reset();
-        typeof(Global).TypeInitializer.Invoke(null, null);
+        foreach (var field in launch)
+        {
+            field.Key.SetValue(null, field.Value);
+        }
         Data.weaponList.Clear();
         Data.levelMap.Clear();
         RiseSdk.Instance.Calls.Clear();

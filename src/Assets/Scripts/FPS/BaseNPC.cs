@@ -45,18 +45,6 @@ namespace Assets.Scripts.FPS
 
         public int groupIndex;
 
-        public int score = 10;
-
-        public int damage = 10;
-
-        public float shootInterval = 2f;
-
-        public float runSpeed = 0.1f;
-
-        public float rotateSpeed = 5f;
-
-        public float bodyTime = 5f;
-
         protected Vector3 targetPosition;
 
         /// <summary>
@@ -85,10 +73,25 @@ namespace Assets.Scripts.FPS
 
         float shootTime;
 
+        int score = 10;
+
+        int damage = 10;
+
+        float shootInterval = 2f;
+
+        // Distance along the line per fixed step while running; walking uses the line's 0.03.
+        float runSpeed = 0.1f;
+
+        float rotateSpeed = 5f;
+
+        // Seconds a dead enemy's body stays before it is destroyed.
+        float bodyTime = 5f;
+
         protected virtual void Start()
         {
             camera = GameManager.instance.ActionCamera.GetComponent<Camera>();
             thinkTime = Random.Range(30, 90);
+            // Plays the clip of the state it starts in.
             SetState(state, state);
         }
 
@@ -120,7 +123,7 @@ namespace Assets.Scripts.FPS
             }
 
             // The end of the line is the way out of the level.
-            if (line.finish && state != NPCState.Dead)
+            if (line.finish)
             {
                 NpcContainer.Instance.RemoveNpc(this);
                 gameObject.SetActive(false);
