@@ -43,7 +43,6 @@ namespace UnityEngine
                 World.pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
             }
         }
-        public static void DestroyImmediate(Object obj) { World.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -80,7 +79,6 @@ namespace UnityEngine
         [NonSerialized] internal bool keep;
         [NonSerialized] bool active = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
@@ -125,7 +123,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
@@ -150,12 +147,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { r.m_Type0, r.m_Type1 })
+                if (GetComponent(r.m_Type0) == null)
                 {
-                    if (needed != null && GetComponent(needed) == null)
-                    {
-                        AddComponent(needed);
-                    }
+                    AddComponent(r.m_Type0);
                 }
             }
             var c = (Component)Activator.CreateInstance(type, true);
@@ -189,7 +183,6 @@ namespace UnityEngine
             return World.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return World.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
@@ -209,7 +202,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
@@ -237,7 +229,6 @@ namespace UnityEngine
                 }
             }
         }
-        public bool isActiveAndEnabled { get { return on && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -266,10 +257,6 @@ namespace UnityEngine
             }
             return co;
         }
-        public void StopCoroutine(string methodName) { World.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { World.coroutines.RemoveAll(c => c.owner == this && c.Runs(routine)); }
-        public void StopCoroutine(Coroutine routine) { World.coroutines.Remove(routine); }
-        public void StopAllCoroutines() { World.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this)); }
     }
 
     public class YieldInstruction { }
@@ -297,8 +284,6 @@ namespace UnityEngine
             this.methodName = methodName;
             stack.Push(routine);
         }
-
-        internal bool Runs(IEnumerator routine) { return stack.Contains(routine); }
 
         internal bool Ready(bool endOfFrame)
         {

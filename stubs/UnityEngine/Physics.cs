@@ -47,7 +47,7 @@ namespace UnityEngine
         public bool useGravity = true;
         public bool isKinematic;
         public Vector3 velocity;
-        public Vector3 angularVelocity;
+        Vector3 angularVelocity;
         Vector3 force;
         Vector3 torque;
 
@@ -81,11 +81,8 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
     }
 
     public static class Physics
@@ -121,22 +118,20 @@ namespace UnityEngine
             foreach (Collider c in Live(false))
             {
                 float t;
-                Vector3 n;
-                if (Intersect(c, origin, d, out t, out n) && t <= best)
+                if (Intersect(c, origin, d, out t) && t <= best)
                 {
                     best = t;
                     found = true;
-                    hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
+                    hitInfo = new RaycastHit { point = origin + d * t, collider = c };
                 }
             }
             return found;
         }
 
-        static bool Intersect(Collider c, Vector3 o, Vector3 d, out float t, out Vector3 normal)
+        static bool Intersect(Collider c, Vector3 o, Vector3 d, out float t)
         {
             Vector3 center = c.worldCenter;
             t = 0;
-            normal = Vector3.zero;
             if (c.IsSphere)
             {
                 Vector3 m = o - center;
@@ -148,7 +143,6 @@ namespace UnityEngine
                     return false;
                 }
                 t = -b - (float)Math.Sqrt(disc);
-                normal = (o + d * t - center).normalized;
                 return true;
             }
             Vector3 h = c.halfExtents;
@@ -158,7 +152,6 @@ namespace UnityEngine
             float[] pd = { d.x, d.y, d.z };
             bool inside = true;
             float tmin = 0, tmax = float.MaxValue;
-            int axis = 0;
             for (int i = 0; i < 3; i++)
             {
                 inside &= po[i] > min[i] && po[i] < max[i];
@@ -177,11 +170,7 @@ namespace UnityEngine
                     t1 = t2;
                     t2 = s;
                 }
-                if (t1 > tmin)
-                {
-                    tmin = t1;
-                    axis = i;
-                }
+                tmin = Math.Max(tmin, t1);
                 tmax = Math.Min(tmax, t2);
                 if (tmin > tmax)
                 {
@@ -193,9 +182,6 @@ namespace UnityEngine
                 return false;
             }
             t = tmin;
-            float[] nn = new float[3];
-            nn[axis] = pd[axis] > 0 ? -1 : 1;
-            normal = new Vector3(nn[0], nn[1], nn[2]);
             return true;
         }
 

@@ -11,26 +11,22 @@ namespace UnityEngine
         internal static float levelLoadTime;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float fixedDeltaTime { get { return deltaTime; } }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 
         internal static void Advance(float seconds)
         {
             frameCount++;
             unscaledDeltaTime = seconds;
-            unscaledTime += seconds;
             deltaTime = seconds * timeScale;
             time += deltaTime;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0f;
+            time = deltaTime = unscaledDeltaTime = levelLoadTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -81,16 +77,8 @@ namespace UnityEngine
             return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
         public static void SetFloat(string key, float value) { values[key] = value; }
-        public static string GetString(string key, string defaultValue = "")
-        {
-            object v;
-            return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-        }
-        public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public class TextAsset : Object
@@ -123,8 +111,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
     }
@@ -162,14 +148,11 @@ namespace UnityEngine
             World.pendingLoads.Add(op);
             return op;
         }
-
-        public static void Quit() { }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
@@ -205,8 +188,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
         [System.NonSerialized] internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Vector3 position
         {
@@ -26,13 +25,10 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
+        void SetParent(Transform p)
         {
             Vector3 pos = position;
             Quaternion rot = rotation;
@@ -45,11 +41,8 @@ namespace UnityEngine
             {
                 parentTransform.children.Add(this);
             }
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-            }
+            position = pos;
+            rotation = rot;
         }
 
         public Transform root { get { return ReferenceEquals(parentTransform, null) ? this : parentTransform.root; } }
@@ -74,8 +67,7 @@ namespace UnityEngine
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-        public Vector3 TransformPoint(Vector3 point) { return rotation * point + position; }
-        public Vector3 InverseTransformPoint(Vector3 point) { return Quaternion.Inverse(rotation) * (point - position); }
+        internal Vector3 TransformPoint(Vector3 point) { return rotation * point + position; }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
         public void LookAt(Transform target) { LookAt(target.position); }
     }

@@ -240,7 +240,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            var copy = new GameObject(source.name) { tag = source.tag };
             if (!source.activeSelf)
             {
                 copy.SetActive(false);
@@ -249,7 +249,6 @@ namespace UnityEngine
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localRotation = source.transform.localRotation;
-            copy.transform.localScale = source.transform.localScale;
             foreach (Component c in source.components.Skip(1))
             {
                 var clone = (Component)Activator.CreateInstance(c.GetType(), true);
