@@ -27,7 +27,7 @@ public static class Program
         foreach (Weapon weapon in Data.weaponList)
         {
             Console.WriteLine("  " + weapon.id + " " + weapon.name + ", price " + weapon.sellPrice
-                + (weapon.sellPrice == 0 || PlayerPrefs.GetInt("Weapon" + weapon.id) == 1 ? ", owned" : ""));
+                + (GunShop.IsOwned(weapon) ? ", owned" : ""));
         }
         Console.WriteLine("Levels:");
         foreach (var level in Data.levelMap)

@@ -58,7 +58,10 @@ public class GunShop : MonoBehaviour
         statueCtrl.UpdateShow(index);
     }
 
-    bool IsOwned(Weapon weapon)
+    /// <summary>
+    /// A weapon is owned when it is free or has been bought.
+    /// </summary>
+    public static bool IsOwned(Weapon weapon)
     {
         return weapon.sellPrice == 0 || PlayerPrefs.GetInt("Weapon" + weapon.id, 0) == 1;
     }

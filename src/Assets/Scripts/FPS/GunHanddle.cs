@@ -74,8 +74,7 @@ namespace Assets.SWAT.GamePlay.CharacterRobot
         }
 
         /// <summary>
-        /// Moves to the next weapon owned as the gun shop counts it: free, or bought ("Weapon" + id
-        /// is 1).
+        /// Moves to the next weapon owned as the gun shop counts it.
         /// </summary>
         public void SwitchGun()
         {
@@ -84,7 +83,7 @@ namespace Assets.SWAT.GamePlay.CharacterRobot
             {
                 index = (index + 1) % Data.weaponList.Count;
             }
-            while (Data.weaponList[index].sellPrice != 0 && PlayerPrefs.GetInt("Weapon" + Data.weaponList[index].id, 0) != 1);
+            while (!GunShop.IsOwned(Data.weaponList[index]));
             Global.weaponIndex = index;
             Global.CurWeapon = Data.weaponList[index];
             ShowWeapon();
