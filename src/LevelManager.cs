@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the SelectLevel scene's level buttons; button i stands for level i + 1.
+/// Holds the SelectLevel scene's level buttons; button i stands for level i + 1. The list opens
+/// with the saved "CurLevel" chosen, as if it had been tapped.
 /// </summary>
 public class LevelManager : MonoBehaviour
 {
@@ -22,5 +23,7 @@ public class LevelManager : MonoBehaviour
                 callback(index, item.level);
             };
         }
+        int n = PlayerPrefs.GetInt("CurLevel", 1);
+        callback(n, Data.levelMap[n]);
     }
 }

@@ -98,6 +98,8 @@ public class ShowFreeRevive : MonoBehaviour {
 		// Only a player who never chose to continue is sent to game over and the rate prompt.
 		if (!Global.isContinue) {
 			GameManager.instance.gameOver = true;
+            // ShowFree froze time; ShowRate only acts while it runs.
+            Time.timeScale = 1;
             GameManager.instance.ShowRate();
 		}
 	}

@@ -23,7 +23,6 @@ public static class MissionScene
 
 	public static void Load(GameManager.GameMode mode, int levelIndex, Action<GameObject> fillLevel = null, Mission? mission = null)
 	{
-		edit = mission;
 		Add<AudioSource>(null, "AudioManager").gameObject.AddComponent<AudioManager>();
 		var data = Add<Data>();
 		data.weaponPath = "Data/Weapon";
@@ -32,6 +31,15 @@ public static class MissionScene
 		Global.CurLevel = Data.levelMap[levelIndex];
 		Global.CurrentMode = mode;
 		Global.CurWeapon = Data.weaponList[Global.weaponIndex];
+		Register(mode, levelIndex, fillLevel, mission);
+		Application.LoadLevel(Global.mainScene);
+		EngineHost.Frame();
+	}
+
+	// Registers the mission scene and the prefabs it loads for that level, for the host to build.
+	public static void Register(GameManager.GameMode mode, int levelIndex, Action<GameObject> fillLevel = null, Mission? mission = null)
+	{
+		edit = mission;
 		bool level = mode == GameManager.GameMode.Level;
 		EngineHost.RegisterPrefab(level ? "Levels/Level " + levelIndex : mode + "/" + mode, () =>
 		{
@@ -48,8 +56,6 @@ public static class MissionScene
 			return d.gameObject;
 		});
 		EngineHost.RegisterScene(Global.mainScene, Build);
-		Application.LoadLevel(Global.mainScene);
-		EngineHost.Frame();
 	}
 
 	static SWAT_LevelData Missions(int count)

@@ -159,6 +159,17 @@ public class MissionTests : GameTest
 		Assert.True(Revive.gameObject.activeSelf && !Revive._btn_FreeView.activeSelf && Revive._costLbl.text == "1200");
 	}
 
+	[Fact]
+	public void CancelOnLevelOneRatesThenFails()
+	{
+		Load(M.Level, 1);
+		for (int i = 0; i < 41; i++) F(1.01f);
+		Click(Revive._btn_Cancle);
+		Assert.True(Gm.RatePanel.activeSelf && Time.timeScale == 0);
+		Rate.OnCloseClick();
+		Assert.True(Over._fail.activeSelf && !Over._successful.activeSelf && !Gm.RatePanel.activeSelf);
+	}
+
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
