@@ -129,11 +129,12 @@ public class CommonUIManager : MonoBehaviour
     private void ReverseTween(CommonUIDetail detail)
     {
         detail._tween.PlayReverse();
+        // The box under the one that fades is on top again.
+        Top = detail == detail1 ? 2 : 1;
     }
 
     /// <summary>
-    /// Tells the top box's caller and fades that box out. Top does not change, so another click
-    /// before the next Show goes to the same box.
+    /// Tells the top box's caller and fades that box out; the other box is then on top.
     /// </summary>
     private void OnOKClick()
     {

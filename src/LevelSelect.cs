@@ -128,6 +128,7 @@ public class LevelSelect : MonoBehaviour {
                     Global.CurLevel = levelManager.levelGroup[index - 1].level;
                     _levelNameLbl.text = "Challenge";
                     _levelTitleLbl.text = Global.CurLevel.title;
+                    _levelContentLbl.text = Global.CurLevel.content;
                     _levelTargetLbl.text = "X ?";
                     // Reward reads as first-clear bonus plus per-kill reward times an unknown kill
                     // count, matching the tally in OverPanelInit.
@@ -203,20 +204,22 @@ public class LevelSelect : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only one arrow is hidden per call and each branch returns early, so with a single chapter
-    /// only the left arrow is hidden.
+    /// Hides the arrow at the first or last chapter and shows the other one, so with a single
+    /// chapter only the left arrow is hidden.
     /// </summary>
     public void CheckWards()
     {
         if (Global.ChapterCurrentIndex == 1)
         {
             _leftBtn.SetActive(false);
+            _rightBtn.SetActive(true);
             return;
         }
 
         if (Global.ChapterCurrentIndex == Global.ChapterCount)
         {
             _rightBtn.SetActive(false);
+            _leftBtn.SetActive(true);
             return;
         }
 
@@ -284,5 +287,11 @@ public class LevelSelect : MonoBehaviour {
         // Each completed reward ad adds 200 coins to the saved total.
         PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin", 0) + 200);
         _totalCoinLbl.text = PlayerPrefs.GetInt("Coin", 0).ToString();
+    }
+
+    void OnDestroy()
+    {
+        // A reward that arrives after this screen is gone must not reach it.
+        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
     }
 }

@@ -159,8 +159,8 @@ public class Line
             direction = 1;
         }
 
-        // If every node is blocked, i runs past the list and NodeList[i] throws.
-        while (Physics.Raycast(pos, NodeList[i] - pos, Vector3.Distance(pos, NodeList[i])))
+        // If every node is blocked, it stops at the far end.
+        while (i + direction >= 0 && i + direction < NodeList.Count && Physics.Raycast(pos, NodeList[i] - pos, Vector3.Distance(pos, NodeList[i])))
         {
             i += direction;
         }

@@ -77,8 +77,6 @@ public class ShowFreeRevive : MonoBehaviour {
 
 	public void Show (GameObject go)
 	{
-        // Set before the ad shows so a Cancel during or after it does not end the game.
-        Global.isContinue = true;
         RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
         RiseSdkListener.GetRewardAdSuccessEvent += new System.Action<int>(GetFreeCoin);
         RiseSdk.Instance.ShowRewardAd();
@@ -89,7 +87,14 @@ public class ShowFreeRevive : MonoBehaviour {
     {
         RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
         IsFreeRevived = true;
+        // Set only once the ad has paid, so a Cancel after a skipped ad still ends the game.
+        Global.isContinue = true;
         GameManager.instance.FreeRevive();
+    }
+
+    void OnDestroy()
+    {
+        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
     }
 
 	public void Cancel (GameObject go)

@@ -92,6 +92,7 @@ public class StartHunt : MonoBehaviour
     {
         // Separate handler from GetFreeCoin so the gift ad and the 200-coin ad pay different
         // amounts.
+        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
         RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin1);
         RiseSdkListener.GetRewardAdSuccessEvent += new System.Action<int>(GetFreeCoin1);
         RiseSdk.Instance.ShowRewardAd();
@@ -125,6 +126,7 @@ public class StartHunt : MonoBehaviour
 
     public void FreeCoin()
     {
+        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin1);
         RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
         RiseSdkListener.GetRewardAdSuccessEvent += new System.Action<int>(GetFreeCoin);
         RiseSdk.Instance.ShowRewardAd();
@@ -135,5 +137,11 @@ public class StartHunt : MonoBehaviour
         RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
         PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin", 0) + 200);
         _coinsLbl.text = PlayerPrefs.GetInt("Coin", 0).ToString();
+    }
+
+    void OnDestroy()
+    {
+        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin1);
+        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
     }
 }

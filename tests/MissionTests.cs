@@ -124,6 +124,7 @@ public class MissionTests : GameTest
 	[InlineData(false, "cancel")]
 	[InlineData(false, "coins")]
 	[InlineData(true, "ad")]
+	[InlineData(true, "ad, cancel")]
 	public void Loss(bool death, string choice)
 	{
 		Load(M.Level, 2);
@@ -131,8 +132,10 @@ public class MissionTests : GameTest
 		else for (int i = 0; i < 41; i++) F(1.01f);
 		Assert.True(Revive.gameObject.activeSelf && Time.timeScale == 0 && Revive._costLbl.text == "700");
 		Assert.Equal(death, Revive._dead.activeSelf);
-		if (choice == "cancel")
+		if (choice.EndsWith("cancel"))
 		{
+			// An ad that never pays leaves the player free to give up.
+			if (choice.StartsWith("ad")) Click(Revive._btn_FreeView);
 			Click(Revive._btn_Cancle);
 			Assert.True(Gm.gameOver && Over._fail.activeSelf && !Over._successful.activeSelf && Over._coins.text == "");
 			Ctrl.OnNextClick();
