@@ -274,8 +274,8 @@ public class LevelSelect : MonoBehaviour {
     {
         // Removing before adding keeps exactly one subscription, so repeated taps do not grant the
         // reward more than once per ad.
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
-        RiseSdkListener.GetRewardAdSuccessEvent += new System.Action<int>(GetFreeCoin);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
+        RiseSdkListener.GetRewardAdSuccessEvent += GetFreeCoin;
         RiseSdk.Instance.ShowRewardAd();
     }
 
@@ -283,7 +283,7 @@ public class LevelSelect : MonoBehaviour {
     {
         // Unsubscribes at once so a later reward ad from another screen does not also pay out
         // here.
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
         // Each completed reward ad adds 200 coins to the saved total.
         PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin", 0) + 200);
         _totalCoinLbl.text = PlayerPrefs.GetInt("Coin", 0).ToString();
@@ -292,6 +292,6 @@ public class LevelSelect : MonoBehaviour {
     void OnDestroy()
     {
         // A reward that arrives after this screen is gone must not reach it.
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
     }
 }

@@ -77,15 +77,15 @@ public class ShowFreeRevive : MonoBehaviour {
 
 	public void Show (GameObject go)
 	{
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
-        RiseSdkListener.GetRewardAdSuccessEvent += new System.Action<int>(GetFreeCoin);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
+        RiseSdkListener.GetRewardAdSuccessEvent += GetFreeCoin;
         RiseSdk.Instance.ShowRewardAd();
 	}
 
 
     private void GetFreeCoin(int obj)
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
         IsFreeRevived = true;
         // Set only once the ad has paid, so a Cancel after a skipped ad still ends the game.
         Global.isContinue = true;
@@ -94,7 +94,7 @@ public class ShowFreeRevive : MonoBehaviour {
 
     void OnDestroy()
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
     }
 
 	public void Cancel (GameObject go)

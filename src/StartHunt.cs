@@ -92,15 +92,15 @@ public class StartHunt : MonoBehaviour
     {
         // Separate handler from GetFreeCoin so the gift ad and the 200-coin ad pay different
         // amounts.
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin1);
-        RiseSdkListener.GetRewardAdSuccessEvent += new System.Action<int>(GetFreeCoin1);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin1;
+        RiseSdkListener.GetRewardAdSuccessEvent += GetFreeCoin1;
         RiseSdk.Instance.ShowRewardAd();
     }
 
     private void GetFreeCoin1(int obj)
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin1);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin1;
         PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin", 0) + 2000);
         _coinsLbl.text = PlayerPrefs.GetInt("Coin", 0).ToString();
         gift.enabled = false;
@@ -126,22 +126,22 @@ public class StartHunt : MonoBehaviour
 
     public void FreeCoin()
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin1);
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
-        RiseSdkListener.GetRewardAdSuccessEvent += new System.Action<int>(GetFreeCoin);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin1;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
+        RiseSdkListener.GetRewardAdSuccessEvent += GetFreeCoin;
         RiseSdk.Instance.ShowRewardAd();
     }
 
     private void GetFreeCoin(int obj)
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
         PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin", 0) + 200);
         _coinsLbl.text = PlayerPrefs.GetInt("Coin", 0).ToString();
     }
 
     void OnDestroy()
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin1);
-        RiseSdkListener.GetRewardAdSuccessEvent -= new System.Action<int>(GetFreeCoin);
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin1;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
     }
 }
