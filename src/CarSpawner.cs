@@ -31,7 +31,7 @@ public class CarSpawner : MonoBehaviour
                 tmp2.GetComponent<NJGMapItem>().type = 4;
 				GameObject tmpArrow = Instantiate(Resources.Load("Arrow"), tmp2.transform.position + new Vector3(0,3,0), Quaternion.identity) as GameObject;
                 tmpArrow.transform.parent = tmp2.transform;
-                GameManager.instance.Car = tmp2.gameObject;
+                GameManager.instance.Car = tmp2;
 			}
 
             Intervel = splineIntervel;

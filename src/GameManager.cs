@@ -38,7 +38,7 @@ public class GameManager : MonoBehaviour
 
     public int HeroHP = 100;
 
-    public Assets.Scripts.FPS.SWAT_LevelData LevelDatas;
+    public SWAT_LevelData LevelDatas;
     public ParticleSystem HitHeroParticle;
 
     public Canvas EasyTouchControlsCanvas;

@@ -265,7 +265,7 @@ public class LevelSelect : MonoBehaviour {
         // frames cycles 0..flowRate, so the _uvadd offset runs from 0 to 1 and wraps, scrolling
         // the texture.
         if (frames > Global.flowRate) frames = 0;
-        render.material.SetFloat("_uvadd", (float)(frames) / (float)Global.flowRate);
+        render.material.SetFloat("_uvadd", (float)frames / Global.flowRate);
         frames++;
 	}
 

@@ -63,7 +63,7 @@ public class StartHunt : MonoBehaviour
         }
 
         if (frames > Global.flowRate) frames = 0;
-        render.material.SetFloat("_uvadd", (float)(frames) / (float)Global.flowRate);
+        render.material.SetFloat("_uvadd", (float)frames / Global.flowRate);
         frames++;
     }
 

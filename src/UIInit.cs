@@ -88,7 +88,7 @@ public class UIInit : MonoBehaviour {
 				}
 				break;
 			case GameManager.GameMode.Survival:
-                txt_Time.GetComponent<Transform>().parent.gameObject.SetActive(false);
+                txt_Time.transform.parent.gameObject.SetActive(false);
 
                 InitSAndC();	
 				break;

@@ -62,7 +62,7 @@ namespace Assets.Scripts.FPS
         {
             // The random offset is overwritten on the next line, so the NPC always appears exactly
             // at nodes[0].
-            GameObject npcInScene = (GameObject)GameObject.Instantiate(Npcs[Random.Range(0, Npcs.Length)], nodes[0].transform.position + new Vector3(Random.Range(-1f, 1f) * SpawnRadius, 0f, Random.Range(-1f, 1f) * SpawnRadius), nodes[0].transform.rotation);
+            GameObject npcInScene = GameObject.Instantiate(Npcs[Random.Range(0, Npcs.Length)], nodes[0].transform.position + new Vector3(Random.Range(-1f, 1f) * SpawnRadius, 0f, Random.Range(-1f, 1f) * SpawnRadius), nodes[0].transform.rotation);
             npcInScene.transform.position = nodes[0].transform.position;
             BaseNPC tmp = null;
             switch (type)

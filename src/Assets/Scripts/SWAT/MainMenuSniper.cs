@@ -55,9 +55,9 @@ namespace Assets.Scripts.SWAT
 	    {
             // The particle is parented to the muzzle point and reset to its origin, so it follows
             // the gun.
-            Transform ps = Instantiate(ShootParticle, ShootParticlePosition.position, ShootParticlePosition.rotation) as Transform;
+            Transform ps = Instantiate(ShootParticle, ShootParticlePosition.position, ShootParticlePosition.rotation);
 	        ps.parent = ShootParticlePosition;
-	        ps.transform.localPosition = Vector3.zero;
+	        ps.localPosition = Vector3.zero;
 	        mAudioSource.Play();
 	    }
 	
