@@ -244,7 +244,7 @@ public class GameManager : MonoBehaviour
         // curLevel is 0-based, so the next level's 1-based number is curLevel + 2; with curLevel 4
         // this saves 6.
         int nextLevelNum = curLevel + 2;
-        int stars = GetStarNumByTime();
+        int stars = GetStarNumByReviveCount();
         if (Global.CurLevel.starNum < stars)
         {
             Global.CurLevel.starNum = stars;
@@ -280,7 +280,7 @@ public class GameManager : MonoBehaviour
     }
 
 
-    private int GetStarNumByTime()
+    private int GetStarNumByReviveCount()
     {
         int stars = 0;
         // 3=没死过,2=死过一次,1=死过一次以上

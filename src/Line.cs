@@ -70,13 +70,13 @@ public class Line
         // speed.
         if (Vector3.Distance(CurPos, NodeList[NextNode]) < maxDistanceDelta)
         {
-            GetNexNode();
+            GetNextNode();
         }
 
         return CurPos;
     }
 
-    void GetNexNode()
+    void GetNextNode()
     {
         // At the last node, Once stops for good. PingPang and Loop turn round and head back.
         if (NextNode == NodeList.Count - 1)
@@ -125,7 +125,7 @@ public class Line
     /// Starts from the nearer end node, then keeps any node lying in the same direction that is
     /// nearer than that end. If several qualify, the last one in the list wins.
     /// </summary>
-    public int GetClosedNode()
+    public int GetClosestNode()
     {
         float distance = 0;
         int ClosestNode = Vector3.Distance(CurPos, NodeList[0]) > Vector3.Distance(CurPos, NodeList[NodeList.Count - 1]) ? (NodeList.Count - 1) : 0;

@@ -77,15 +77,15 @@ public class ShowFreeRevive : MonoBehaviour {
 
 	public void Show (GameObject go)
 	{
-        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
-        RiseSdkListener.GetRewardAdSuccessEvent += GetFreeCoin;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeRevive;
+        RiseSdkListener.GetRewardAdSuccessEvent += GetFreeRevive;
         RiseSdk.Instance.ShowRewardAd();
 	}
 
 
-    private void GetFreeCoin(int obj)
+    private void GetFreeRevive(int obj)
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeRevive;
         IsFreeRevived = true;
         // Set only once the ad has paid, so a Cancel after a skipped ad still ends the game.
         Global.isContinue = true;
@@ -94,7 +94,7 @@ public class ShowFreeRevive : MonoBehaviour {
 
     void OnDestroy()
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeRevive;
     }
 
 	public void Cancel (GameObject go)

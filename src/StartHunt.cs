@@ -93,14 +93,14 @@ public class StartHunt : MonoBehaviour
         // Separate handler from GetFreeCoin so the gift ad and the 200-coin ad pay different
         // amounts.
         RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
-        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin1;
-        RiseSdkListener.GetRewardAdSuccessEvent += GetFreeCoin1;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetGiftCoin;
+        RiseSdkListener.GetRewardAdSuccessEvent += GetGiftCoin;
         RiseSdk.Instance.ShowRewardAd();
     }
 
-    private void GetFreeCoin1(int obj)
+    private void GetGiftCoin(int obj)
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin1;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetGiftCoin;
         PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin", 0) + 2000);
         _coinsLbl.text = PlayerPrefs.GetInt("Coin", 0).ToString();
         gift.enabled = false;
@@ -126,7 +126,7 @@ public class StartHunt : MonoBehaviour
 
     public void FreeCoin()
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin1;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetGiftCoin;
         RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
         RiseSdkListener.GetRewardAdSuccessEvent += GetFreeCoin;
         RiseSdk.Instance.ShowRewardAd();
@@ -141,7 +141,7 @@ public class StartHunt : MonoBehaviour
 
     void OnDestroy()
     {
-        RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin1;
+        RiseSdkListener.GetRewardAdSuccessEvent -= GetGiftCoin;
         RiseSdkListener.GetRewardAdSuccessEvent -= GetFreeCoin;
     }
 }
