@@ -25,11 +25,11 @@ public class TimeUtil
         else if (milliSecondsDigitNum == 2)
         {
             mills /= 10;
-            return string.Format("{0}:{1}", FormatSecondToString(sec, isShowHour), (mills < 10) ? "0" + mills : mills.ToString());
+            return string.Format("{0}:{1}", FormatSecondToString(sec, isShowHour), (mills < 10) ? ZERO + mills : mills.ToString());
         }
         else {
             // Any digit count other than 1 or 2 shows all three millisecond digits, zero-padded.
-            return string.Format("{0}:{1}", FormatSecondToString(sec, isShowHour), (mills < 10) ? DOUBLE_ZERO + mills : (mills < 100) ? "0" + mills : mills.ToString());
+            return string.Format("{0}:{1}", FormatSecondToString(sec, isShowHour), (mills < 10) ? DOUBLE_ZERO + mills : (mills < 100) ? ZERO + mills : mills.ToString());
         }
 	}
 
@@ -42,12 +42,12 @@ public class TimeUtil
 		// Minutes and seconds are always two digits; at 60 minutes or more the result is empty
 		// unless isShowHour is true.
 		if (min < 60) {
-			result = string.Format ("{0} : {1}", (min < 10) ? "0" + min : min.ToString (), (sec < 10) ? "0" + sec : sec.ToString ());
+			result = string.Format ("{0} : {1}", (min < 10) ? ZERO + min : min.ToString (), (sec < 10) ? ZERO + sec : sec.ToString ());
 		} else if (isShowHour) {
 			// 3725 s gives 1 hour, 2 min, 5 s, shown as "1 : 02 : 05".
 			int hour = seconds / 3600;
 			min -= hour * 60;
-			result = string.Format ("{0} : {1} : {2}", hour, (min < 10) ? "0" + min : min.ToString (), (sec < 10) ? "0" + sec : sec.ToString ());
+			result = string.Format ("{0} : {1} : {2}", hour, (min < 10) ? ZERO + min : min.ToString (), (sec < 10) ? ZERO + sec : sec.ToString ());
 		}
 		return result;
 	}
