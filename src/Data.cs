@@ -58,38 +58,37 @@ public class Data : MonoBehaviour
 
         // Keys 21 and 22 are the challenge and survival entries; levels 1 to 20 get their state
         // from the saved "MaxLevel", which defaults to 1 so level 1 is unlocked on first run.
-        var enumerator = levelMap.GetEnumerator();
-        while (enumerator.MoveNext())
+        foreach (var pair in levelMap)
         {
-            if (enumerator.Current.Key == 21)
+            if (pair.Key == 21)
             {
-                enumerator.Current.Value.state = Level.State.Challenge;
+                pair.Value.state = Level.State.Challenge;
             }
-            else if (enumerator.Current.Key == 22)
+            else if (pair.Key == 22)
             {
-                enumerator.Current.Value.state = Level.State.Survival;
+                pair.Value.state = Level.State.Survival;
             }
             // With MaxLevel 5, levels 1 to 4 become Complete, 5 becomes UnLock and 6 to 20 Lock;
             // keys 21 and above keep their mode state.
             if (PlayerPrefs.GetInt("MaxLevel", 1) < 21)
             {
-                if (enumerator.Current.Key < PlayerPrefs.GetInt("MaxLevel", 1))
+                if (pair.Key < PlayerPrefs.GetInt("MaxLevel", 1))
                 {
-                    enumerator.Current.Value.state = Level.State.Complete;
+                    pair.Value.state = Level.State.Complete;
                 }
-                else if (enumerator.Current.Key == PlayerPrefs.GetInt("MaxLevel", 1))
+                else if (pair.Key == PlayerPrefs.GetInt("MaxLevel", 1))
                 {
-                    enumerator.Current.Value.state = Level.State.UnLock;
+                    pair.Value.state = Level.State.UnLock;
                 }
-                else if (enumerator.Current.Key < 21)
+                else if (pair.Key < 21)
                 {
-                    enumerator.Current.Value.state = Level.State.Lock;
+                    pair.Value.state = Level.State.Lock;
                 }
             }
             else if (PlayerPrefs.GetInt("MaxLevel", 1) == 21)
             {
-                if (enumerator.Current.Key <= 20)
-                    enumerator.Current.Value.state = Level.State.Complete;
+                if (pair.Key <= 20)
+                    pair.Value.state = Level.State.Complete;
             }
 
         }
